@@ -60,6 +60,7 @@ public class mhero : MonoBehaviour
                 Debug.LogError("未找到 Boss 实例！");
             }
         }
+        BossMovement = FindObjectOfType<BossMovement>();
     }
 
     // 更新函数，每帧调用一次

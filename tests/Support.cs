@@ -84,6 +84,22 @@ static class Play
         return hero;
     }
 
+    // A boss with bosshps and the two components its Start reads, both left disabled.
+    public static bosshps BossHealth(string tag, float x, float y, Image bar)
+    {
+        GameObject go = Object(tag, x, y, tag);
+        go.layer = LayerMask.NameToLayer(tag);
+        Box(go, 2f, 2f);
+        bosshps hps = go.AddComponent<bosshps>();
+        hps.myhero = go.AddComponent<BossController>();
+        hps.myhero.enabled = false;
+        hps.mboss = go.AddComponent<bossbehave>();
+        hps.mboss.enabled = false;
+        hps.UImanager = new GameObject("bossbar").AddComponent<bossuimanager>();
+        hps.UImanager.hpmask = bar;
+        return hps;
+    }
+
     public static Image Bar(float width)
     {
         Image bar = new GameObject("bar").AddComponent<Image>();

@@ -29,7 +29,7 @@ namespace UnityEngine
 
         internal static void Forget() => contacts.Clear();
 
-        // Bodies fall and move, are pushed out of solid boxes that have no body, then contacts are sent.
+        // Bodies fall and move, solid boxes that overlap are pushed apart, then contacts are sent.
         internal static void Step(float dt)
         {
             List<BoxCollider2D> boxes = Boxes();
@@ -37,10 +37,11 @@ namespace UnityEngine
             {
                 rb.velocity += gravity * rb.gravityScale * dt;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
-                foreach (BoxCollider2D own in rb.gameObject.components.OfType<BoxCollider2D>().Where(b => !b.isTrigger))
-                    foreach (BoxCollider2D other in boxes)
-                        if (!other.isTrigger && other.GetComponent<Rigidbody2D>() == null) PushOut(rb, own, other);
             }
+            List<BoxCollider2D> solid = boxes.Where(b => !b.isTrigger).ToList();
+            for (int i = 0; i < solid.Count; i++)
+                for (int j = i + 1; j < solid.Count; j++)
+                    if (solid[i].gameObject != solid[j].gameObject) PushOut(solid[i], solid[j]);
 
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < boxes.Count; i++)
@@ -81,28 +82,31 @@ namespace UnityEngine
             return amin.x <= bmax.x + Touch && bmin.x <= amax.x + Touch && amin.y <= bmax.y + Touch && bmin.y <= amax.y + Touch;
         }
 
-        // Along the shallower axis, stopping the body on that axis.
-        static void PushOut(Rigidbody2D rb, BoxCollider2D own, BoxCollider2D other)
+        // Out along the shallower axis, stopping each body moved on that axis; two bodies share the move.
+        static void PushOut(BoxCollider2D a, BoxCollider2D b)
         {
-            own.Bounds(out Vector2 amin, out Vector2 amax);
-            other.Bounds(out Vector2 bmin, out Vector2 bmax);
-            float ox = Mathf.Min(amax.x, bmax.x) - Mathf.Max(amin.x, bmin.x);
-            float oy = Mathf.Min(amax.y, bmax.y) - Mathf.Max(amin.y, bmin.y);
-            if (ox <= 0f || oy <= 0f) return;
-            Vector3 p = rb.transform.position;
-            Vector2 v = rb.velocity;
-            if (ox < oy)
-            {
-                p.x += amin.x + amax.x < bmin.x + bmax.x ? -ox : ox;
-                v.x = 0f;
-            }
-            else
-            {
-                p.y += amin.y + amax.y < bmin.y + bmax.y ? -oy : oy;
-                v.y = 0f;
-            }
-            rb.transform.position = p;
-            rb.velocity = v;
+            Rigidbody2D bodyA = a.GetComponent<Rigidbody2D>(), bodyB = b.GetComponent<Rigidbody2D>();
+            if (bodyA == null && bodyB == null) return;
+            a.Bounds(out Vector2 amin, out Vector2 amax);
+            b.Bounds(out Vector2 bmin, out Vector2 bmax);
+            float left = amax.x - bmin.x, right = bmax.x - amin.x, down = amax.y - bmin.y, up = bmax.y - amin.y;
+            if (left <= 0f || right <= 0f || down <= 0f || up <= 0f) return;
+            int axis = Mathf.Min(left, right) < Mathf.Min(down, up) ? 0 : 1;
+            float move = axis == 0 ? (left < right ? -left : right) : (down < up ? -down : up);
+            if (bodyA != null && bodyB != null) move /= 2f;
+            Move(bodyA, axis, move);
+            Move(bodyB, axis, -move);
+        }
+
+        static void Move(Rigidbody2D body, int axis, float by)
+        {
+            if (body == null) return;
+            Vector3 p = body.transform.position;
+            p[axis] += by;
+            body.transform.position = p;
+            Vector2 v = body.velocity;
+            v[axis] = 0f;
+            body.velocity = v;
         }
     }
 

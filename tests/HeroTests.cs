@@ -115,7 +115,7 @@ public class HeroTests
         Play.Scene(() =>
         {
             Play.Ground(0f, 0f, 40f);
-            Play.Ground(-3f, 2f, 1f, 2f);
+            Play.Ground(-3f, 2f, 1f, 3f);
             hero = Play.Hero(0f, 1f);
             boss = Play.BossHealth("boss", 6f, 1f, Play.Bar(200f));
             GameObject shot = Engine.Prefab("shot");

@@ -107,6 +107,17 @@ public class HeroTests
         Assert.True(summoner.transform.position.y < 10f);
     }
 
+    static void Ranged(mhero hero)
+    {
+        GameObject shot = Engine.Prefab("shot");
+        Play.Body(shot, 0f);
+        Play.Box(shot, 0.3f, 0.3f);
+        shot.AddComponent<Projectile>();
+        RangedAttack ranged = hero.gameObject.AddComponent<RangedAttack>();
+        ranged.projectilePrefab = shot;
+        ranged.firePoint = hero.transform;
+    }
+
     [Fact]
     public void RangedShotHitsTheBossAndIsDestroyedOnGround()
     {
@@ -118,13 +129,7 @@ public class HeroTests
             Play.Ground(-3f, 2f, 1f, 3f);
             hero = Play.Hero(0f, 1f);
             boss = Play.BossHealth("boss", 6f, 1f, Play.Bar(200f));
-            GameObject shot = Engine.Prefab("shot");
-            Play.Body(shot, 0f);
-            Play.Box(shot, 0.3f, 0.3f);
-            shot.AddComponent<Projectile>();
-            RangedAttack ranged = hero.gameObject.AddComponent<RangedAttack>();
-            ranged.projectilePrefab = shot;
-            ranged.firePoint = hero.transform;
+            Ranged(hero);
         });
         Play.Press(KeyCode.Q);
         Play.Seconds(1f);
@@ -145,6 +150,53 @@ public class HeroTests
         Play.Seconds(0.4f);
         Assert.True(flying == null);
         Assert.Equal(975, boss.currentHealth);
+    }
+
+    [Fact]
+    public void ShotsWearDownMinionsHitTheSecondBossAndExpire()
+    {
+        mhero hero = null;
+        xiaoguai minion = null;
+        bosshps boss = null;
+        Image bar = null;
+        Play.Scene(() =>
+        {
+            Play.Ground(0f, 0f, 40f);
+            hero = Play.Hero(0f, 1f);
+            Ranged(hero);
+            bar = Play.Bar(200f);
+            boss = Play.BossHealth("boss1", -6f, 1f, bar);
+            GameObject go = Play.Object("minion", 3f, 1f, "Enemy");
+            go.layer = LayerMask.NameToLayer("enemy");
+            Play.Body(go);
+            Play.Box(go, 0.6f, 0.6f);
+            go.AddComponent<Animator>();
+            minion = go.AddComponent<xiaoguai>();
+            minion.target = hero.transform;
+            minion.walkspeed = 0f;
+            minion.currenthp = 20f;
+        });
+        Play.Press(KeyCode.Q);
+        Play.Seconds(1f);
+        Play.Press(KeyCode.J);
+        Play.Seconds(1.1f);
+        Assert.Equal(10f, minion.currenthp);
+        Play.Press(KeyCode.J);
+        Play.Seconds(1.1f);
+        Assert.True(minion == null);
+
+        Play.Press(KeyCode.LeftArrow);
+        Play.Press(KeyCode.J);
+        Play.Seconds(1.1f);
+        Assert.Equal(975, boss.currentHealth);
+        Assert.Equal(195f, bar.rectTransform.rect.width, 3);
+
+        Play.Press(KeyCode.RightArrow);
+        Play.Press(KeyCode.J);
+        Play.Seconds(2.4f);
+        Assert.NotNull(GameObject.Find("shot(Clone)"));
+        Play.Seconds(0.2f);
+        Assert.Null(GameObject.Find("shot(Clone)"));
     }
 
     [Fact]

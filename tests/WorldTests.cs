@@ -89,7 +89,7 @@ public class WorldTests
             make(trap);
             int before = health.currentHealth;
             Engine.Frame();
-            Object.Destroy(trap);
+            if (trap) trap.SetActive(false);
             Engine.Frames(30);
             return before - health.currentHealth;
         }
@@ -102,7 +102,9 @@ public class WorldTests
         Assert.Equal(24, Hit("Untagged", true, t => t.AddComponent<Laser>().hs = health));
         Assert.Equal(15, Hit("ball", false, t => { }));
         Assert.Equal(100, Hit("he", false, t => { }));
-        Assert.Equal(40, Hit("Wall", false, t => t.AddComponent<WallController>()));
+        GameObject wall = null;
+        Assert.Equal(40, Hit("Wall", false, t => (wall = t).AddComponent<WallController>()));
+        Assert.True(wall == null);
         Assert.Equal(0, Hit("Untagged", false, t => { }));
     }
 

@@ -92,13 +92,9 @@ public class HeroTests
         boss.transform.position = new Vector3(30f, 1f, 0f);
         for (int i = 0; i < 4; i++)
         {
-            GameObject minion = Play.Object("minion", 0.5f, 1f, "Enemy");
-            Play.Body(minion, 0f);
-            minion.AddComponent<Animator>();
-            xiaoguai x = minion.AddComponent<xiaoguai>();
-            x.target = hero.transform;
-            x.walkspeed = 0f;
-            x.currenthp = 10f;
+            xiaoguai minion = Play.Minion(0.5f, hero.transform);
+            minion.walkspeed = 0f;
+            minion.currenthp = 10f;
             Play.Press(KeyCode.J);
             Play.Seconds(1.1f);
             Assert.True(minion == null);
@@ -166,13 +162,7 @@ public class HeroTests
             Ranged(hero);
             bar = Play.Bar(200f);
             boss = Play.BossHealth("boss1", -6f, 1f, bar);
-            GameObject go = Play.Object("minion", 3f, 1f, "Enemy");
-            go.layer = LayerMask.NameToLayer("enemy");
-            Play.Body(go);
-            Play.Box(go, 0.6f, 0.6f);
-            go.AddComponent<Animator>();
-            minion = go.AddComponent<xiaoguai>();
-            minion.target = hero.transform;
+            minion = Play.Minion(3f, hero.transform);
             minion.walkspeed = 0f;
             minion.currenthp = 20f;
         });

@@ -100,6 +100,19 @@ static class Play
         return hps;
     }
 
+    // A minion as the summoner's prefab holds it, chasing target.
+    public static xiaoguai Minion(float x, Transform target)
+    {
+        GameObject go = Object("minion", x, 1f, "Enemy");
+        go.layer = LayerMask.NameToLayer("enemy");
+        Body(go);
+        Box(go, 0.6f, 0.6f);
+        go.AddComponent<Animator>();
+        xiaoguai minion = go.AddComponent<xiaoguai>();
+        minion.target = target;
+        return minion;
+    }
+
     public static Image Bar(float width)
     {
         Image bar = new GameObject("bar").AddComponent<Image>();

@@ -205,23 +205,11 @@ public class WorldTests
         Assert.True(wall == null);
     }
 
-    static xiaoguai Minion(float x, Transform target)
-    {
-        GameObject go = Play.Object("minion", x, 1f, "Enemy");
-        go.layer = LayerMask.NameToLayer("enemy");
-        Play.Body(go);
-        Play.Box(go, 0.6f, 0.6f);
-        go.AddComponent<Animator>();
-        xiaoguai minion = go.AddComponent<xiaoguai>();
-        minion.target = target;
-        return minion;
-    }
-
     [Fact]
     public void MinionPatrolsAndTurnsEveryTwoSeconds()
     {
         xiaoguai minion = null;
-        Play.Scene(() => { Play.Ground(0f, 0f, 80f); minion = Minion(0f, Play.Hero(30f, 1f).transform); });
+        Play.Scene(() => { Play.Ground(0f, 0f, 80f); minion = Play.Minion(0f, Play.Hero(30f, 1f).transform); });
         Play.Seconds(1f);
         Assert.Equal(3f, minion.rb.velocity.x, 3);
         Assert.True(minion.faceright);
@@ -236,7 +224,7 @@ public class WorldTests
     {
         xiaoguai minion = null;
         HealthSystem health = null;
-        Play.Scene(() => { Play.Ground(0f, 0f, 80f); health = Play.Hero(1.3f, 1f).h; minion = Minion(0f, health.transform); });
+        Play.Scene(() => { Play.Ground(0f, 0f, 80f); health = Play.Hero(1.3f, 1f).h; minion = Play.Minion(0f, health.transform); });
         Play.Seconds(0.1f);
         Assert.True(minion.isfind);
         Assert.True(minion.transform.position.x > 0.1f);
@@ -258,7 +246,7 @@ public class WorldTests
         {
             Play.Ground(0f, 0f, 80f);
             health = Play.Hero(0.8f, 1f).h;
-            minion = Minion(0f, health.transform);
+            minion = Play.Minion(0f, health.transform);
             minion.faceright = false;
         });
         Play.Seconds(1.9f);

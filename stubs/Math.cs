@@ -48,8 +48,6 @@ namespace UnityEngine
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-        public Vector3(float x, float y) : this(x, y, 0f) { }
-
         public float this[int index]
         {
             get => index switch { 0 => x, 1 => y, 2 => z, _ => throw new IndexOutOfRangeException() };

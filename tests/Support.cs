@@ -31,10 +31,9 @@ static class Play
 
     public static void Seconds(float seconds) => Engine.Frames((int)Math.Ceiling(seconds / Engine.FrameTime));
 
-    public static GameObject Object(string name, float x, float y, string tag = "Untagged", GameObject into = null)
+    public static GameObject Object(string name, float x, float y, string tag = "Untagged")
     {
-        GameObject go = into ?? new GameObject(name);
-        go.name = name;
+        GameObject go = new GameObject(name);
         go.tag = tag;
         go.transform.position = new Vector3(x, y, 0f);
         return go;

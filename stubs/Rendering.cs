@@ -17,7 +17,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
 
         internal override void Copied() => parameters = new Dictionary<string, object>(parameters);
     }

@@ -10,9 +10,7 @@ public class HeroTests
     {
         mhero hero = null;
         Play.Scene(() => { Play.Ground(0f, 0f, 40f); hero = Play.Hero(0f, 1f); });
-        Engine.Hold(KeyCode.RightArrow);
-        Engine.Frames(60);
-        Engine.Release(KeyCode.RightArrow);
+        Play.Press(KeyCode.RightArrow, 60);
         Assert.Equal(hero.hspeed, hero.rb.velocity.x, 3);
         Assert.InRange(hero.transform.position.x, 0.45f, 0.5f);
         Assert.True(hero.GetComponent<Animator>().GetBool("isMoving"));
@@ -271,9 +269,7 @@ public class HeroTests
         Engine.Frame();
         Assert.Equal(0f, hero.transform.position.x, 3);
 
-        Engine.Hold(KeyCode.RightArrow);
-        Engine.Frames(20);
-        Engine.Release(KeyCode.RightArrow);
+        Play.Press(KeyCode.RightArrow, 20);
         Assert.Equal(5f, hero.rb.velocity.x, 3);
         Assert.Null(GameObject.Find("pickup"));
         Engine.Frame();

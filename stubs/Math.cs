@@ -107,7 +107,7 @@ namespace UnityEngine
             if (before.x * after.x + before.y * after.y + before.z * after.z > 0f)
             {
                 output = target;
-                currentVelocity = dt > 0f ? (output - target) / dt : zero;
+                currentVelocity = zero;
             }
             return output;
         }

@@ -34,9 +34,9 @@ static class Program
         }
     }
 
-    static GameObject Make(string name, float x, float y, string tag = "Untagged", GameObject go = null)
+    static GameObject Make(string name, float x, float y, string tag = "Untagged")
     {
-        go ??= new GameObject(name);
+        GameObject go = new GameObject(name);
         go.tag = tag;
         go.transform.position = new Vector3(x, y, 0f);
         return go;

@@ -7,11 +7,11 @@ using Xunit;
 
 public class BossTests
 {
-    static GameObject Prefab(string name, string tag = "Untagged", float width = 0f, bool trigger = true)
+    static GameObject Prefab(string name, string tag = "Untagged", float width = 0f)
     {
         GameObject prefab = Engine.Prefab(name);
         prefab.tag = tag;
-        if (width > 0f) Play.Box(prefab, width, 1f, trigger);
+        if (width > 0f) Play.Box(prefab, width, 1f, true);
         return prefab;
     }
 

@@ -66,6 +66,7 @@ static class Program
         control.faceright = true;
         HealthSystem health = hero.AddComponent<HealthSystem>();
         health.myhero = control;
+        health.platforms = new DisappearingPlatform[0];
         control.h = health;
 
         Image bar = new GameObject("hpbar").AddComponent<Image>();

@@ -204,6 +204,7 @@ public class BossTests
         Play.Press(KeyCode.I);
         Assert.False(boss.isflipped);
         Play.Seconds(0.5f);
+        Assert.Equal(60, hero.h.currentHealth);
         Assert.NotEmpty(GameObject.FindGameObjectsWithTag("warning"));
         float[] warned = GameObject.FindGameObjectsWithTag("warning").Select(w => w.transform.position.x).ToArray();
         Play.Seconds(1.5f);

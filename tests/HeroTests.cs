@@ -279,7 +279,10 @@ public class HeroTests
         Play.Press(KeyCode.E);
         Assert.Equal(x + 3f, hero.transform.position.x, 3);
         Play.Seconds(2f);
+        Play.Press(KeyCode.LeftArrow);
+        Engine.Frame();
+        x = hero.transform.position.x;
         Play.Press(KeyCode.E);
-        Assert.Equal(x + 6f, hero.transform.position.x, 3);
+        Assert.Equal(x - 3f, hero.transform.position.x, 3);
     }
 }

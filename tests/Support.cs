@@ -83,16 +83,19 @@ static class Play
         return hero;
     }
 
-    // A boss with bosshps and the two components its Start reads, both left disabled.
+    // A boss with bosshps, and a second boss with its own: the first bar reads myhero's
+    // (BossController, on the "boss"), the second mboss's (bossbehave, on the "boss1"). Both
+    // components are left disabled.
     public static bosshps BossHealth(string tag, float x, float y, Image bar)
     {
         GameObject go = Object(tag, x, y, tag);
         go.layer = LayerMask.NameToLayer(tag);
         Box(go, 2f, 2f);
-        bosshps hps = go.AddComponent<bosshps>();
-        hps.myhero = go.AddComponent<BossController>();
+        GameObject other = Object("other boss", 50f, 50f);
+        bosshps hps = go.AddComponent<bosshps>(), otherHps = other.AddComponent<bosshps>();
+        hps.myhero = otherHps.myhero = (tag == "boss" ? go : other).AddComponent<BossController>();
         hps.myhero.enabled = false;
-        hps.mboss = go.AddComponent<bossbehave>();
+        hps.mboss = otherHps.mboss = (tag == "boss" ? other : go).AddComponent<bossbehave>();
         hps.mboss.enabled = false;
         hps.UImanager = new GameObject("bossbar").AddComponent<bossuimanager>();
         hps.UImanager.hpmask = bar;

@@ -200,7 +200,7 @@ public class WorldTests
         Assert.True(sign == null);
         Play.Seconds(1.5f);
         Assert.True(glow == null);
-        Assert.NotNull(wall.gameObject);
+        Assert.False(wall == null);
         Play.Seconds(2f);
         Assert.True(wall == null);
     }

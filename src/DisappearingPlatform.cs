@@ -75,5 +75,6 @@ public class DisappearingPlatform : MonoBehaviour
         isDestroyed = false;
         gameObject.SetActive(true); // 重新启用平台
         transform.position = initialPosition; // 重置平台位置
+        gameObject.GetComponent<SpriteRenderer>().color = Color.white;
     }
 }

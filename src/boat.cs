@@ -8,6 +8,7 @@ public class boat : MonoBehaviour
     private float leftBoundary; //起始位置
     private float rightBoundary; //终点
     private bool is_on_boat;
+    private bool is_touching; // 英雄是否碰到船
     private bool movingRight = true; //初始移动方向
     
     public Rigidbody2D rb;
@@ -22,9 +23,9 @@ public class boat : MonoBehaviour
     {
         float velocity = rb.velocity.y;
         
-        // Treats the hero as on the boat only at one fixed world y, matched within 1e-6; other
-        // boat heights never count.
-        if (Mathf.Abs(Hero.transform.position.y + 3.255285f)<0.000001 )
+        // The hero is on board while it touches the boat, and stays so in the air until it comes
+        // to rest elsewhere.
+        if (is_touching)
         {
             is_on_boat = true;
         } else if (velocity == 0)
@@ -56,5 +57,15 @@ public class boat : MonoBehaviour
         {
             movingRight = !movingRight; // 切换方向
         }
+    }
+
+    void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (collision.gameObject == Hero) is_touching = true;
+    }
+
+    void OnCollisionExit2D(Collision2D collision)
+    {
+        if (collision.gameObject == Hero) is_touching = false;
     }
 }

@@ -16,7 +16,8 @@ public class hero : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.I)&& !GameObject.FindWithTag("boss1").GetComponent<bossbehave>().isskill)
+        GameObject boss1 = GameObject.FindWithTag("boss1");
+        if (Input.GetKeyDown(KeyCode.I)&& (boss1 == null || !boss1.GetComponent<bossbehave>().isskill))
         {
             transform.Rotate(0f, 180f,180f);
             // Negating jumpForce keeps jumps pointing away from the reversed gravity.

@@ -54,7 +54,7 @@ public class xiaoguai : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        target = GameObject.FindGameObjectWithTag("Player").transform;
+        target = GameObject.FindGameObjectWithTag("Player")?.transform;
         if (target == null)
         {
             Debug.LogError("未找到 Player 对象！请确保 Player 对象存在并设置了正确的 Tag。");
@@ -94,10 +94,9 @@ public class xiaoguai : MonoBehaviour
             // Readiness comes back only after attackCooldown seconds since the last strike began.
             canAttack = true;
         }
-        // Damage lands once per attack, about 0.5 s after it starts. canDealDamage blocks repeats
-        // until ResetAttackState re-arms it, and a frame that steps past the 0.49–0.51 s window
-        // deals none.
-        if(isattack && canDealDamage && attackTimer>0.49f && attackTimer < 0.51f)
+        // Damage lands once per attack, in the first frame past 0.49 s. canDealDamage blocks
+        // repeats until ResetAttackState re-arms it.
+        if(isattack && canDealDamage && attackTimer>0.49f)
         {
             Debug.Log("1");
             canDealDamage = false;
@@ -233,7 +232,7 @@ public class xiaoguai : MonoBehaviour
             {
                 Debug.Log("玩家在攻击范围内，造成伤害！");
 
-                hp.TakeDamage(10);
+                hp.TakeDamage((int)attackDamage);
                 hp.UpdateHealthBar();
 
             }

@@ -218,6 +218,11 @@ public class BossTests
         Play.Seconds(5f);
         GameObject falling = Clones("mout").Single();
         Assert.True(falling.transform.position.y < 5f && falling.transform.position.y > 2f);
+
+        Play.Scene(() => (hero = Play.Hero(0f, 0f)).gameObject.AddComponent<hero>());
+        Engine.Frame();
+        Play.Press(KeyCode.I);
+        Assert.Equal(-1f, hero.rb.gravityScale);
     }
 
     [Fact]

@@ -213,6 +213,7 @@ public class HeroTests
             Play.Ground(0f, 0f, 40f);
             hero = Play.Hero(0f, 1f);
             platform = Play.Object("platform", 5f, 3f);
+            platform.AddComponent<SpriteRenderer>();
             hero.h.platforms = new[] { platform.AddComponent<DisappearingPlatform>() };
         });
         Engine.Frame();

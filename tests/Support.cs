@@ -15,6 +15,7 @@ static class Play
     public static void Scenes(params (string name, Action build)[] scenes)
     {
         Engine.Reset();
+        Engine.FrameTime = 1f / 60f;
         File.Delete(Engine.PrefsPath);
         foreach ((string name, Action build) in scenes) Engine.Register(name, build);
         Engine.Load(scenes[0].name);

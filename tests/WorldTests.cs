@@ -3,10 +3,10 @@ using Xunit;
 
 public class WorldTests
 {
-    static GameObject Player(float x, float y, float gravityScale = 1f)
+    static GameObject Player(float x, float y)
     {
         GameObject player = Play.Object("player", x, y, "Player");
-        Play.Body(player, gravityScale);
+        Play.Body(player);
         Play.Box(player, 1f, 1f);
         return player;
     }
@@ -39,6 +39,7 @@ public class WorldTests
         platform.RespawnPlatform();
         Assert.True(platform.gameObject.activeSelf);
         Assert.Equal(Vector3.zero, platform.transform.position);
+        Assert.Equal(1f, platform.GetComponent<SpriteRenderer>().color.a);
     }
 
     [Fact]
@@ -49,8 +50,9 @@ public class WorldTests
         GameObject hero = null;
         Play.Scene(() =>
         {
-            hero = Player(0f, -3.255285f, 0f);
-            ferry = Play.Object("boat", 0f, -4f).AddComponent<boat>();
+            hero = Player(0f, 1f);
+            ferry = Play.Object("boat", 0f, 0f).AddComponent<boat>();
+            Play.Box(ferry.gameObject, 3f, 1f);
             ferry.Hero = hero;
             ferry.rb = hero.GetComponent<Rigidbody2D>();
             other = Play.Object("boat1", 20f, 0f).AddComponent<boat1>();
@@ -62,7 +64,9 @@ public class WorldTests
         Assert.Equal(4f, ferry.transform.position.x, 0.1f);
         Assert.Equal(24f, other.transform.position.x, 0.1f);
 
-        hero.transform.position = new Vector3(hero.transform.position.x, 0f, 0f);
+        hero.transform.position = new Vector3(hero.transform.position.x, 10f, 0f);
+        hero.GetComponent<Rigidbody2D>().gravityScale = 0f;
+        hero.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         float x = hero.transform.position.x;
         Play.Seconds(0.5f);
         Assert.Equal(x, hero.transform.position.x);
@@ -233,6 +237,11 @@ public class WorldTests
         Assert.Equal(100, health.currentHealth);
         Play.Seconds(0.5f);
         Assert.Equal(90, health.currentHealth);
+        Play.Seconds(1f);
+        Assert.Equal(90, health.currentHealth);
+
+        Play.Scene(() => { Play.Ground(0f, 0f, 80f); health = Play.Hero(1.3f, 1f).h; minion = Play.Minion(0f, health.transform); });
+        Engine.FrameTime = 1f / 25f;
         Play.Seconds(1f);
         Assert.Equal(90, health.currentHealth);
     }

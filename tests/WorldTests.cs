@@ -228,7 +228,8 @@ public class WorldTests
     {
         xiaoguai minion = null;
         HealthSystem health = null;
-        Play.Scene(() => { Play.Ground(0f, 0f, 80f); health = Play.Hero(1.3f, 1f).h; minion = Play.Minion(0f, health.transform); });
+        System.Action fight = () => { Play.Ground(0f, 0f, 80f); health = Play.Hero(1.3f, 1f).h; minion = Play.Minion(0f, health.transform); };
+        Play.Scene(fight);
         Play.Seconds(0.1f);
         Assert.True(minion.isfind);
         Assert.True(minion.transform.position.x > 0.1f);
@@ -240,7 +241,7 @@ public class WorldTests
         Play.Seconds(1f);
         Assert.Equal(90, health.currentHealth);
 
-        Play.Scene(() => { Play.Ground(0f, 0f, 80f); health = Play.Hero(1.3f, 1f).h; minion = Play.Minion(0f, health.transform); });
+        Play.Scene(fight);
         Engine.FrameTime = 1f / 25f;
         Play.Seconds(1f);
         Assert.Equal(90, health.currentHealth);

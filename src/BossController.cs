@@ -86,13 +86,13 @@ public class BossController : MonoBehaviour
         posi2.y += 10;
         posi3.y += 10;
 
-        GameObject tri1 = Instantiate(ballPrefab, posi1, ballshoot1.rotation);
-        GameObject tri2 = Instantiate(ballPrefab, posi2, ballshoot2.rotation);
-        GameObject tri3 = Instantiate(ballPrefab, posi3, ballshoot2.rotation);
+        GameObject ball1 = Instantiate(ballPrefab, posi1, ballshoot1.rotation);
+        GameObject ball2 = Instantiate(ballPrefab, posi2, ballshoot2.rotation);
+        GameObject ball3 = Instantiate(ballPrefab, posi3, ballshoot2.rotation);
         yield return new WaitForSeconds(1.6f);
-        Destroy(tri1);
-        Destroy(tri2);
-        Destroy(tri3);
+        Destroy(ball1);
+        Destroy(ball2);
+        Destroy(ball3);
     }
 
     IEnumerator shoot()
@@ -162,10 +162,10 @@ public class BossController : MonoBehaviour
 
     void StartTeleport()
     {
-        StartCoroutine(YourCoroutine());
+        StartCoroutine(TeleportRoutine());
     }
 
-    IEnumerator YourCoroutine()
+    IEnumerator TeleportRoutine()
     {
         Vector3 hero_pos = this.hero.transform.position;
         dir_hero = this.hero.transform.localScale.x;

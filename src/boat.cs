@@ -43,14 +43,14 @@ public class boat : MonoBehaviour
         
         if (is_on_boat == true)
         {
-            float yxaix = 1f;
+            float direction = 1f;
             if (movingRight == false)
             {
-                yxaix = -1f;
+                direction = -1f;
             }
             // Carries the hero along by the same step as the boat, so the hero keeps its place on
             // deck.
-            Hero.transform.position = new Vector3(Hero.transform.position.x + yxaix*speed*Time.deltaTime, Hero.transform.position.y , Hero.transform.position.z );
+            Hero.transform.position = new Vector3(Hero.transform.position.x + direction*speed*Time.deltaTime, Hero.transform.position.y , Hero.transform.position.z );
         }
         // 判断是否到达终点
         if (Mathf.Approximately(newX, target))

@@ -45,10 +45,6 @@ public class HealthSystem : MonoBehaviour
     void Update()
     {
         restarttimer += Time.deltaTime;
-        if (heroScript != null)
-        {
-            bool alive = heroScript.isalive;
-        }
     }
 
     // 血量变化方法

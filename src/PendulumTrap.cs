@@ -67,10 +67,6 @@ public class PendulumTrap : MonoBehaviour
         
             // 应用旋转（保持与锤子朝向一致）
             chainAnchor.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
-        
-            // 动态长度计算
-            float dynamicLength = Vector3.Distance(pivotPoint.position, hammer.position);
-        
         }
     }
 

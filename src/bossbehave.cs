@@ -110,11 +110,11 @@ public class bossbehave : MonoBehaviour
             atimer = 0;
             if (p == 0)
             {
-                GameObject projectile = Instantiate(projectilePrefab, firePoint.position, firePoint.rotation);
+                Instantiate(projectilePrefab, firePoint.position, firePoint.rotation);
             }
             else if (p == 1)
             {
-                GameObject projectile1 = Instantiate(projectilePrefab, firePoint1.position, firePoint1.rotation);
+                Instantiate(projectilePrefab, firePoint1.position, firePoint1.rotation);
             }
         }
     }

@@ -35,7 +35,7 @@ public class bullet : MonoBehaviour
             // Time between shots is scooldown; the pause after a burst is bcooldown.
             if (timer > scooldown)
             {
-                GameObject projectile = Instantiate(projectilePrefab, firePoint.position, firePoint.rotation);
+                Instantiate(projectilePrefab, firePoint.position, firePoint.rotation);
                 timer = 0f;
                 counter += 1;
             }
